@@ -1,0 +1,10 @@
+namespace SDK.Common
+{
+    /// <summary>
+    /// Contract for a client that is set up once through init.
+    /// </summary>
+    interface CoreClient
+    {
+        void init();
+    }
+}
