@@ -45,8 +45,7 @@ public class FinishControl : MonoBehaviour {
 			}
 		}
 
-		// Game over only below zero, so hp of exactly 0 still plays on.
-		if(_hp < 0){
+		if(_hp <= 0){
 			if(Advertisement.IsReady()){
 				Advertisement.Show();
 			}
