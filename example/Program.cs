@@ -46,7 +46,7 @@ public static class Program {
 		if (w[0] == "press" && Enum.TryParse(w[1], out key)) Input.pressed.Add(key);
 		else if (w[0] == "release" && Enum.TryParse(w[1], out key)) Input.released.Add(key);
 		else if (w[0] == "click") {
-			Button b = Live<Button>().FirstOrDefault(x => x.gameObject.name == w[1] && x.gameObject.GetComponent<BoxCollider>().enabled);
+			Button b = Engine.Live<Button>().FirstOrDefault(x => x.gameObject.name == w[1] && x.gameObject.GetComponent<BoxCollider>().enabled);
 			if (b != null) b.target.gameObject.SendMessage(b.method);
 			Engine.Frame(Step);
 		}
@@ -58,21 +58,17 @@ public static class Program {
 
 	const string Usage = "usage: press KEY | release KEY | click NAME | wait SECONDS";
 
-	static IEnumerable<T> Live<T>() where T : Component {
-		return Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
-	}
-
 	/// <summary>
 	/// The stand-in for the screen.
 	/// </summary>
 	public static string Status() {
 		var s = new List<string> { Application.loadedLevelName };
-		s.AddRange(Live<PlayerControl>().Select(p => string.Format("hero x={0:0.00} {1}", p.transform.position.x, p._ani.state)));
-		s.AddRange(Live<EnemyControl>().Select(e => string.Format("{0} x={1:0.00} hp={2} {3}", e.gameObject.name, e.transform.position.x, e._hp, e._ani.state)));
-		s.AddRange(Live<FinishControl>().Select(f => string.Format("base hp={0} gems={1}", f._hp, f.ngoc.Count(g => g.activeSelf))));
-		s.AddRange(Live<SpawnEnemy>().Select(e => "score " + e.score));
-		s.AddRange(Live<UIControl>().Where(u => u.PauObj.activeSelf).Select(u => "paused"));
-		s.AddRange(Live<overControl>().Select(o => "game over: score " + o._scoreText.text + ", best " + o._bestText.text));
+		s.AddRange(Engine.Live<PlayerControl>().Select(p => string.Format("hero x={0:0.00} {1}", p.transform.position.x, p._ani.state)));
+		s.AddRange(Engine.Live<EnemyControl>().Select(e => string.Format("{0} x={1:0.00} hp={2} {3}", e.gameObject.name, e.transform.position.x, e._hp, e._ani.state)));
+		s.AddRange(Engine.Live<FinishControl>().Select(f => string.Format("base hp={0} gems={1}", f._hp, f.ngoc.Count(g => g.activeSelf))));
+		s.AddRange(Engine.Live<SpawnEnemy>().Select(e => "score " + e.score));
+		s.AddRange(Engine.Live<UIControl>().Where(u => u.PauObj.activeSelf).Select(u => "paused"));
+		s.AddRange(Engine.Live<overControl>().Select(o => "game over: score " + o._scoreText.text + ", best " + o._bestText.text));
 		return string.Join(" | ", s);
 	}
 

@@ -28,12 +28,8 @@ public class GameTests {
 		foreach (string c in commands) Program.Command(c);
 	}
 
-	static T[] Live<T>() where T : Component {
-		return Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
-	}
-
 	static EnemyControl[] Enemies() {
-		return Live<EnemyControl>();
+		return Engine.Live<EnemyControl>();
 	}
 
 	/// <summary>
@@ -105,13 +101,13 @@ public class GameTests {
 		Do("press A", "wait 0.45");
 		Assert.Equal(2, e[0]._hp);
 		Assert.Equal(3, e[1]._hp);
-		Assert.Single(Live<Transform>(), t => t.gameObject.name == "effhit");
+		Assert.Single(Engine.Live<Transform>(), t => t.gameObject.name == "effhit");
 	}
 
 	[Fact]
 	public void SkillOneHitsWithinThreeAndCoolsDownFiveSeconds() {
 		EnemyControl[] e = Place(1, 2, -2, 4);
-		UIControl ui = Live<UIControl>()[0];
+		UIControl ui = Engine.Live<UIControl>()[0];
 		Do("click Skill1", "wait 0.45");
 		Assert.Equal(new float[] { 2, 2, 3 }, e.Select(x => x._hp));
 		Assert.False(ui._box1.enabled);
@@ -132,7 +128,7 @@ public class GameTests {
 		Assert.Equal(new float[] { 1, 3, 3 }, e.Select(x => x._hp));
 		Do("press LeftArrow", "release LeftArrow", "wait 0.1", "press D", "wait 1.5");
 		Assert.Equal(1, e[2]._hp);
-		Assert.Empty(Live<BulletSkil2Control>());
+		Assert.Empty(Engine.Live<BulletSkil2Control>());
 	}
 
 	[Fact]
@@ -212,7 +208,7 @@ public class GameTests {
 			Program.Open("aaaaa");
 			SpawnEnemy.Instance.score = score;
 			FinishControl.Instance.hit(7);
-			overControl o = Live<overControl>()[0];
+			overControl o = Engine.Live<overControl>()[0];
 			Assert.Equal(score.ToString(), o._scoreText.text);
 			Assert.Equal("30", o._bestText.text);
 		}
@@ -221,7 +217,7 @@ public class GameTests {
 	[Fact]
 	public void PauseResumeHomeAndReplay() {
 		Program.Open("aaaaa");
-		GameObject pause = Live<UIControl>()[0].PauObj;
+		GameObject pause = Engine.Live<UIControl>()[0].PauObj;
 		Do("click OpenPause");
 		Assert.True(pause.activeSelf);
 		Assert.Equal(0, Time.timeScale);
@@ -234,7 +230,7 @@ public class GameTests {
 		Do("click OpenPause", "click replay");
 		Assert.Equal("aaaaa", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
-		Assert.NotSame(pause, Live<UIControl>()[0].PauObj);
+		Assert.NotSame(pause, Engine.Live<UIControl>()[0].PauObj);
 	}
 
 	[Fact]
@@ -279,7 +275,7 @@ public class GameTests {
 	[Fact]
 	public void SkillCooldownFreezesWhilePaused() {
 		Program.Open("aaaaa");
-		UIControl ui = Live<UIControl>()[0];
+		UIControl ui = Engine.Live<UIControl>()[0];
 		Do("click Skill1", "click OpenPause");
 		float fill = ui._bar1.fillAmount;
 		Do("wait 10");
