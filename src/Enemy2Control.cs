@@ -89,7 +89,8 @@ public class Enemy2Control : EnemyControl {
 	}
 
 	void OutHitSkill3(){
-		if(!_isJump){
+		// A dead enemy dies here even in the air; a live one in the air waits for the landing.
+		if(!_isJump  ||  _hp <= 0){
 			if(_hp > 0){
 				_rig.velocity = Vector2.zero;
 				

@@ -140,6 +140,15 @@ public class GameTests {
 		Assert.Equal(4 * 1.4f, e[0]._rig.velocity.x, 3);
 		Assert.True(e[0].transform.position.x > 4);
 		Assert.Equal(0, e[1]._rig.velocity.x);
+		// Killed in the air, with a knockback clip that ends before it lands: it dies there and scores once.
+		EnemyControl j = Place(1, 3)[0];
+		j._ani.length = 0.2f;
+		j.gameObject.SendMessage("Jump");
+		Do("press F", "wait 0.7");
+		j.hit(1);
+		Assert.Equal(30, SpawnEnemy.Instance.score);
+		Assert.Equal("die", j._ani.state);
+		Assert.Equal(10, j.gameObject.layer);
 	}
 
 	[Fact]
