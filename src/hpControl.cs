@@ -32,9 +32,8 @@ public class hpControl : MonoBehaviour {
 	/// </summary>
 	Vector3 ChangeToUI(Transform trs){
 
-		Vector3 viewPos = Camera.main.WorldToScreenPoint(trs.position);
-		Vector3 ret = SpawnEnemy.Instance.UICam.ScreenToWorldPoint(viewPos);
-		return ret;
+		Vector3 screenPos = Camera.main.WorldToScreenPoint(trs.position);
+		return SpawnEnemy.Instance.UICam.ScreenToWorldPoint(screenPos);
 
 	}
 }
